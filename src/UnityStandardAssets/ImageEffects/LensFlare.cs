@@ -1,0 +1,19 @@
+namespace UnityStandardAssets.ImageEffects
+{
+	/// <summary>
+	/// Explicit values: Unity stores these enums as integers, so renumbering changes saved
+	/// settings.
+	/// </summary>
+	public enum LensflareStyle34
+	{
+		Ghosting = 0,
+		Anamorphic = 1,
+		Combined  = 2,
+	}
+	
+	public enum TweakMode34 
+	{
+		Basic  = 0,
+		Complex = 1,	
+	}
+}
