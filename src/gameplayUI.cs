@@ -51,14 +51,10 @@ public class gameplayUI : MonoBehaviour {
 	}
 	public void next()
 	{
-		// Here currlevel is used directly as a build index, while loadlevel loads index+1. From
-		// level 0 (scene 1) this moves to 2, the next scene.
-		if (LevelManager.currlevel == 0)
-			LevelManager.currlevel += 2;
-		else
-			LevelManager.currlevel++;
+		// Level scenes start at build index 1, as in loadlevel, so the next level loads currlevel+1.
+		LevelManager.currlevel++;
 		print (LevelManager.currlevel);
-		SceneManager.LoadScene (LevelManager.currlevel); 
+		SceneManager.LoadScene (LevelManager.currlevel + 1); 
 	}
 	public void restart()
 	{
