@@ -13,13 +13,14 @@ public static class Program
 
 	public static void Run(float seconds)
 	{
-		for (int i = 0; i < Mathf.Clamp(seconds / Frame, 1, 100000); i++)
+		for (int i = 0; i < Math.Max(1, seconds / Frame); i++)
 			Engine.Step(Frame);
 	}
 
 	static string Shown(params GameObject[] objects)
 	{
-		return string.Join(", ", objects.Where(o => o.activeInHierarchy).Select(o => o.name));
+		string shown = string.Join(", ", objects.Where(o => o.activeInHierarchy).Select(o => o.name));
+		return shown == "" ? "nothing" : shown;
 	}
 
 	static void Main()

@@ -31,6 +31,8 @@ public class LevelTests : Play
 		var controller = Level(train);
 		var sounds = Find<soundmanager1>();
 		var engine = secondEngine ? sounds.trainsound2 : sounds.trainsound1;
+		sounds.activateTrainsound();
+		Run(Frame);
 		Assert.All(Tracks(), t => Assert.Equal(.5f, t.brakes.maxForce));
 		Assert.False(engine.activeSelf);
 		controller.slider.value = .8f;
