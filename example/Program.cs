@@ -37,17 +37,17 @@ public static class Program
 		Run(1);
 		var selection = Object.FindObjectOfType<trainselection>();
 		Console.WriteLine("Play: shown {0}", Shown(menu.mainmenu, menu.trainselection));
+		Action<string> showTrain = step => Console.WriteLine("{0}: train {1}, cost {2}, shown {3}; camera at {4}", step, trainselection.i, menu.costtext.text,
+			Shown(selection.lockimage, selection.buybtn, selection.levelbtn, menu.costtext.transform.parent.gameObject), cam.position);
 		selection.nexttrain();
 		Run(1);
-		Console.WriteLine("next train: train {0}, cost {1}, shown {2}; camera at {3}", trainselection.i, menu.costtext.text,
-			Shown(selection.lockimage, selection.buybtn, selection.levelbtn, menu.costtext.transform.parent.gameObject), cam.position);
+		showTrain("next train");
 		selection.buyTrain();
 		Run(Frame);
 		Console.WriteLine("buy: coins {0}, train 1 owned {1}, shown {2}", menu.coinstext.text, PlayerPrefs.GetInt("train1"), Shown(selection.lockimage, selection.buybtn, selection.levelbtn));
 		selection.prevtrain();
 		Run(1);
-		Console.WriteLine("previous train: train {0}, cost {1}, shown {2}; camera at {3}", trainselection.i, menu.costtext.text,
-			Shown(selection.lockimage, selection.buybtn, selection.levelbtn, menu.costtext.transform.parent.gameObject), cam.position);
+		showTrain("previous train");
 		menu.selectLevel();
 		Console.WriteLine("select level: shown {0}", Shown(menu.mainmenu, menu.trainselection, menu.levelpanel));
 		menu.loadlevel(0);
@@ -80,14 +80,19 @@ public static class Program
 		controller.slider.value = 1;
 		DriveTo(controller, 65);
 		Console.WriteLine("stopped at z {0:F1} in the end station: camera at {1}; passengers out: {2}", cart.position.z, Camera.main.transform.position,
-			string.Join(", ", Enumerable.Range(0, alighting.childCount).Select(i => alighting.GetChild(i).GetComponent<Animator>().state)));
+			States(alighting));
 		Run(4);
 		Console.WriteLine("3 s later: shown {0}; coins {1}; levels unlocked {2}; passengers {3}; camera at {4}; ads shown {5}", Shown(ui.companel, ui.gamepanel),
-			PlayerPrefs.GetInt("coins"), PlayerPrefs.GetInt("level"), string.Join(", ", Enumerable.Range(0, alighting.childCount).Select(i => alighting.GetChild(i).GetComponent<Animator>().state)),
+			PlayerPrefs.GetInt("coins"), PlayerPrefs.GetInt("level"), States(alighting),
 			Camera.main.transform.position, AdsManager.Instance.interstitials);
 	}
 
-	// Throttle on until the cart passes z, then the brakes until it stands.
+	static string States(Transform passengers)
+	{
+		return string.Join(", ", Enumerable.Range(0, passengers.childCount).Select(i => passengers.GetChild(i).GetComponent<Animator>().state));
+	}
+
+	// Drives on until the cart passes z, then brakes until it stands.
 	public static void DriveTo(trainController controller, float z)
 	{
 		var cart = controller.transform.GetChild(0);
