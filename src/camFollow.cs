@@ -26,7 +26,7 @@ public class camFollow : MonoBehaviour
 	void Update ()
 	{
 		
-		Quaternion rotation = Quaternion.Euler (y,x , 0f);
+		Quaternion rotation = Quaternion.Euler (x,y , 0f);
 		// The zoom step scales with the current distance. DesiredDistance starts at 0, so the
 		// clamp lifts it to MinViewDistance on the first frame.
 		DesiredDistance = DesiredDistance - Input.GetAxis ("Mouse ScrollWheel") * Time.deltaTime * ZoomRate * Mathf.Abs (DesiredDistance);

@@ -20,9 +20,9 @@ public class crossing : MonoBehaviour {
 				// Cars tagged traveltrain move along the crossing's forward axis, and all others
 				// move the opposite way.
 				if(cars[i].tag=="traveltrain")
-					cars[i].transform.Translate(transform.forward*speed * Time.deltaTime);
+					cars[i].transform.Translate(transform.forward*speed * Time.deltaTime, Space.World);
 				else
-					cars[i].transform.Translate(-transform.forward*speed * Time.deltaTime);
+					cars[i].transform.Translate(-transform.forward*speed * Time.deltaTime, Space.World);
 
 
 			}

@@ -292,10 +292,16 @@ namespace UnityEngine
 			rotation = Quaternion.LookRotation(worldPosition - position);
 		}
 
-		public void Translate(Vector3 translation)
+		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
 		{
-			position += rotation * translation;
+			position += relativeTo == Space.World ? translation : rotation * translation;
 		}
+	}
+
+	public enum Space
+	{
+		World,
+		Self
 	}
 
 	public struct Vector3

@@ -81,7 +81,12 @@ public class LevelTests : Play
 		var switcher = switchTrack.GetComponent<TrackSwitcher>();
 		cart.position = switchTrack.transform.position;
 		controller.slider2.value = .8f;
+		var stdout = Console.Out;
+		var log = new System.IO.StringWriter();
+		Console.SetOut(log);
 		Run(Frame);
+		Console.SetOut(stdout);
+		Assert.DoesNotContain("Exception", log.ToString());
 		Assert.Same(switcher, controller.switcher);
 		Assert.Equal(0, switcher.branch);
 		cart.GetComponent<TrackCart>().CurrentTrack = switchTrack.GetComponent<Track>();
@@ -193,6 +198,7 @@ public class LevelTests : Play
 		crossing.greenlight = Make("green", crossing.gameObject);
 		crossing.redlight = Make("red", crossing.gameObject, active: false);
 		crossing.cars = new[] { Make("train car", x: 10, tag: "traveltrain"), Make("car", x: -10) };
+		crossing.cars[1].transform.rotation = Quaternion.Euler(0, 90, 0);
 		crossing.speed = 2;
 		crossing.delayDestroy = 2;
 		Trigger(Make("signal", crossing.gameObject, z: 6), .5f).gameObject.AddComponent<signalEnable>();
@@ -275,10 +281,14 @@ public class LevelTests : Play
 		var cart = Cart(Level(0));
 		var follow = Make("follow camera").AddComponent<camFollow>();
 		follow.cameraTarget = cart;
+		var pitched = Make("pitched camera").AddComponent<camFollow>();
+		pitched.transform.rotation = Quaternion.Euler(30, 0, 0);
+		pitched.cameraTarget = cart;
 		Input.SetAxis("Mouse ScrollWheel", -1);
 		Run(5);
 		Assert.Equal(new Vector3(0, .2f, -23.1f), follow.transform.position, new Near());
 		Assert.Equal(Vector3.forward, follow.transform.forward, new Near());
+		Assert.Equal(new Vector3(0, 11.45f, -20.08f), pitched.transform.position, new Near());
 		Input.SetAxis("Mouse ScrollWheel", 1);
 		Run(5);
 		Input.SetAxis("Mouse ScrollWheel", 0);

@@ -72,11 +72,11 @@ public Text speed;
 		// slider2 is the switch lever: below .4 picks branch 0, and above .6 picks branch 1. This
 		// works only on the switcher's own track. right and left allow one switch each way until
 		// the lever is back at exactly .5, which middle() sets.
-		if (slider2.value < .4f && transform.GetChild (0).GetComponent<TrackCart> ().CurrentTrack == switcher.GetComponent<Track>() && right) {
+		if (slider2.value < .4f && switcher != null && transform.GetChild (0).GetComponent<TrackCart> ().CurrentTrack == switcher.GetComponent<Track>() && right) {
 			switcher.Switch (0);
 			left = true;
 			right=false;
-		} else if (slider2.value > .6f && transform.GetChild (0).GetComponent<TrackCart> ().CurrentTrack == switcher.GetComponent<Track>() && left) {
+		} else if (slider2.value > .6f && switcher != null && transform.GetChild (0).GetComponent<TrackCart> ().CurrentTrack == switcher.GetComponent<Track>() && left) {
 					switcher.Switch (1);
 					left = false;
 					right=true;
