@@ -79,8 +79,7 @@ public class EndCheck : MonoBehaviour
         {
             // Stores one past LevelManager.currlevel as the unlocked level, and the last stop adds
             // 100 coins each time.
-            int currlevel = LevelManager.currlevel + 1;
-            PlayerPrefs.SetInt("level", currlevel);
+            PlayerPrefs.SetInt("level", LevelManager.currlevel + 1);
 
             int coins = PlayerPrefs.GetInt("coins");
             coins = coins + 100;
